@@ -1,0 +1,63 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public class BagItem : MonoBehaviour,IDragHandler, IPointerClickHandler
+{
+	public Image m_Icon;
+    public ItemInfo m_Info { get; private set; }
+    public Window_Bag m_Bag { get; private set; }
+
+    private RectTransform m_IconTrans;
+
+    public void Init(Window_Bag bag)
+    {
+        m_Bag = bag;
+        m_IconTrans = m_Icon.rectTransform;
+    }
+
+    public void Refresh(ItemInfo info)
+    {
+        m_Info = info;
+        m_Icon.sprite = info.m_Sprite;
+        gameObject.SetActive(true);
+        m_Bag.m_BusyItems.Add(this);
+    }
+
+    public void Clear()
+    {
+        m_Info = null;
+        m_Icon.sprite = null;
+        m_Icon.enabled = false;
+        gameObject.SetActive(false);
+        m_Bag.m_BusyItems.Remove(this);
+        m_Bag.m_FreeItems.Push(this);
+    }
+
+    public void Select()
+    {
+        m_IconTrans.localScale = new Vector3(1.75f, 1.75f, 1.75f);
+    }
+
+    public void UnSelect()
+    {
+        m_IconTrans.localScale = Vector3.one;
+    }
+
+    public void OnPointerClick(PointerEventData eventData)
+    {
+        m_Bag.SelectItem(this);
+        SoundManager.Instance.PlayEffect(SoundName.ui_item);
+    }
+
+
+    public void OnDrag(PointerEventData eventData)
+    {
+        if (m_Info.m_ItemType != ItemType.Normal || m_Bag.m_IsDraged)
+        {
+            return;
+        }
+        SoundManager.Instance.PlayEffect(SoundName.ui_item);
+        m_Bag.DragStart(this);
+    }
+}
