@@ -24,7 +24,10 @@ public class IAPManager : IStoreListener
 
 	public void Init()
 	{
-
+		var builder = ConfigurationBuilder.Instance(StandardPurchasingModule.Instance());
+		builder.AddProduct(ProductName.get_answers.ToString(), ProductType.NonConsumable);
+		builder.AddProduct(ProductName.remove_ad.ToString(), ProductType.NonConsumable);
+		UnityPurchasing.Initialize(this, builder);
 	}
 
 	public void BuyProduct(string ProductId)

@@ -211,7 +211,7 @@ public class LevelManager : MonoBehaviour
 			Destroy(Pop.Value.gameObject);
 		}
 		m_BagPopDic.Clear();
-		m_BagPopDic.Clear();
+		m_LevelDic.Clear();
 		m_PopDic.Clear();
 	}
 

@@ -206,8 +206,7 @@ public class Window_Bag : WindowBase
 
     public void DeleteItem(string ItemName)
     {
-        // Only the first item with this name is found. An item that is not selected is left in the
-        // bag.
+        // Only the first item with this name is found. It is deleted whether or not it is selected.
         BagItem DeleteItem = m_BusyItems.Find((BagItem bagItem) =>
         {
             return bagItem.m_Info.m_ItemName.Equals(ItemName);
@@ -221,9 +220,9 @@ public class Window_Bag : WindowBase
                     DragEnd();
                 }
                 DeleteItem.UnSelect();
-                DeleteItem.Clear();
                 m_SelectedItem = null;
             }
+            DeleteItem.Clear();
         }
     }
 

@@ -303,8 +303,9 @@ public class Window_Result : WindowBase
                 AdManager.Instance.HideBannerMed1();
             }
             // This fetches Window_CW even on branches that did not open it, so the banner is shown
-            // again whenever that dialog is cancelled.
+            // again whenever that dialog is cancelled. Before any dialog was opened there is none.
             var Window = WindowManager.Instance.GetWindow<Window_CW>(WindowName.Window_CW);
+            if (Window != null)
             Window.m_CancelCallback = () => {
                 AdManager.Instance.ShowBannerMed1();
             };

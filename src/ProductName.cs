@@ -1,0 +1,5 @@
+public enum ProductName
+{
+    get_answers,
+    remove_ad,
+}
