@@ -23,7 +23,7 @@ namespace UnityEngine
 
         internal static bool IsSerialized(FieldInfo f)
         {
-            return !f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), false));
+            return !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), false));
         }
 
         private sealed class FieldResolver : DefaultContractResolver
