@@ -3,7 +3,7 @@
 /// </summary>
 public class BagPopBase : PopBase
 {
-    public string m_ItemName { get; private set; }
+    private string m_ItemName;
 
     public void Init(string ItemName)
     {

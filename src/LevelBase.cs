@@ -11,19 +11,19 @@ public class LevelBase : MonoBehaviour
     private PopBase[] m_Pops;
     private PanelBase[] m_Panels;
 
-    public virtual void Init(LevelName Name)
+    public void Init(LevelName Name)
     {
         m_LevelName = Name;
         m_Pops = GetComponentsInChildren<PopBase>(true);
         m_Panels = GetComponentsInChildren<PanelBase>(true);
     }
 
-    public virtual void Open()
+    public void Open()
     {
         gameObject.SetActive(true);
     }
 
-    public virtual void Close()
+    public void Close()
     {
         LevelManager.Instance.CloseAllPop();
         LevelManager.Instance.CloseAllPanel();

@@ -7,12 +7,12 @@ public class PanelBase : MonoBehaviour
 {
     public bool[] m_IsDrakOpenClose = new bool[] { false };
 
-    public virtual void Open()
+    public void Open()
     {
         gameObject.SetActive(true);
     }
 
-    public virtual void Close()
+    public void Close()
     {
         gameObject.SetActive(false);
     }

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class PopBase : MonoBehaviour
 {
-    public virtual void Open()
+    public void Open()
     {
         gameObject.SetActive(true);
         transform.SetAsLastSibling();

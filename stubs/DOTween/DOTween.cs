@@ -17,7 +17,7 @@ namespace DG.Tweening
 
     public enum Ease { OutQuad, Linear, OutBack }
 
-    public enum RotateMode { Fast, FastBeyond360 }
+    public enum RotateMode { FastBeyond360 }
 
     public abstract class Tween
     {
@@ -199,7 +199,7 @@ namespace DG.Tweening
             if (t.m_Time < t.Total || !t.m_Started) t.Goto(t.Total, true);
         }
 
-        public static void Kill(this Tween t, bool complete = false)
+        public static void Kill(this Tween t)
         {
             t.m_Killed = true;
             DOTween.s_Tweens.Remove(t);

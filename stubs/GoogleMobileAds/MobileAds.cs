@@ -28,7 +28,7 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    public enum AdPosition { Top, Bottom, Center }
+    public enum AdPosition { Center }
 
     public class AdSize
     {

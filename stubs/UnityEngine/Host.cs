@@ -22,14 +22,14 @@ namespace UnityEngine
         /// <summary>Every line the device wrote since the last Reset.</summary>
         public static readonly List<string> Lines = new List<string>();
 
-        public static void Print(string line)
+        internal static void Print(string line)
         {
             Lines.Add(line);
             Console.WriteLine(line);
         }
 
         /// <summary>Runs an action at the start of the next frame, as an outside service answers.</summary>
-        public static void NextFrame(Action action) { s_Later.Add(action); }
+        internal static void NextFrame(Action action) { s_Later.Add(action); }
 
         /// <summary>An empty scene with the clock at zero.</summary>
         public static void Reset()

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 
@@ -48,12 +47,6 @@ namespace UnityEngine
             protected override JsonObjectContract CreateObjectContract(Type objectType)
             {
                 var contract = base.CreateObjectContract(objectType);
-                if (objectType.GetConstructor(Type.EmptyTypes) == null)
-                {
-                    contract.DefaultCreator = () => RuntimeHelpers.GetUninitializedObject(objectType);
-                    contract.CreatorParameters.Clear();
-                    contract.OverrideCreator = null;
-                }
                 if (typeof(ISerializationCallbackReceiver).IsAssignableFrom(objectType))
                 {
                     contract.OnSerializingCallbacks.Add((o, context) => ((ISerializationCallbackReceiver)o).OnBeforeSerialize());

@@ -11,18 +11,16 @@ namespace UnityEngine
         public static float timeScale { get; set; } = 1f;
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
-        public static float time { get { return (float)s_Time; } }
-        public static float unscaledTime { get { return (float)s_UnscaledTime; } }
         public static int frameCount { get; internal set; }
     }
 
     public enum SystemLanguage { Chinese, ChineseSimplified, ChineseTraditional, English, Japanese, Korean }
 
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
-    public enum ThreadPriority { Low, BelowNormal, Normal, High }
+    public enum ThreadPriority { Normal, High }
 
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum LogType { Error, Log, Exception }
 
     public static class Application
     {
@@ -72,7 +70,7 @@ namespace UnityEngine
         public static int height { get; set; } = 1920;
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Ended }
 
     public struct Touch
     {

@@ -12,15 +12,12 @@ namespace UnityEngine
         public Vector3 localPosition { get; set; }
         public Vector3 localScale { get; set; } = Vector3.one;
         public Vector3 eulerAngles { get; set; }
-        public int childCount { get { return m_Children.Count; } }
 
         public Vector3 position
         {
             get { return parent == null ? localPosition : parent.position + localPosition; }
             set { localPosition = parent == null ? value : value - parent.position; }
         }
-
-        public Transform GetChild(int index) { return m_Children[index]; }
 
         public void SetParent(Transform newParent) { SetParent(newParent, true); }
 
