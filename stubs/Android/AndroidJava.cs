@@ -32,6 +32,8 @@ namespace UnityEngine
             return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(m_ClassName + "." + member, false) : default(T);
         }
 
+        public override string ToString() { return m_ClassName; }
+
         private void Write(string member, object[] args)
         {
             Host.Print("[Java] " + m_ClassName + "." + member + (args == null ? "" : "(" + string.Join(", ", args) + ")"));
