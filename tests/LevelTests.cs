@@ -112,6 +112,9 @@ public class LevelTests
         Play.Tap("Next");
         Assert.Equal(LevelName.Level2, Play.Level);
         Assert.False(Play.Open(WindowName.Window_Result));
+        Play.Tap("Cat");
+        Play.Tap("Back");
+        Assert.Equal("Text \"Exam 3\"", Play.TopCard());
     }
 
     [Fact]

@@ -57,6 +57,13 @@ public static class Play
 
     public static bool Shows(string text) { return Host.Show().Contains(text); }
 
+    /// <summary>The text of the start card drawn on top: the later of the two under Cards.</summary>
+    public static string TopCard()
+    {
+        var lines = Host.Show().Split('\n');
+        return lines[Array.FindLastIndex(lines, l => l.Contains("Card0 [") || l.Contains("Card1 [")) + 1].Trim();
+    }
+
     public static string CW { get { return Window<Window_CW>(WindowName.Window_CW).m_CWContent.text; } }
 
     /// <summary>Level 1 won: the key from the drawer, selected, opens the door.</summary>

@@ -82,6 +82,8 @@ public class ResultTests
         Assert.Equal(0f, Time.timeScale);
         Play.Tap("Close", 2);
         Assert.False(Play.Open(WindowName.Window_Tip));
+        Assert.Equal(0f, Time.timeScale);
+        Play.Tap("Close");
         Assert.Equal(1f, Time.timeScale);
     }
 }

@@ -9,7 +9,7 @@ public class StartTests
     {
         Play.Start();
         Assert.True(Play.Shows("Title [title2]"));
-        Assert.True(Play.Shows("\"Exam 1\""));
+        Assert.Equal("Text \"Exam 1\"", Play.TopCard());
         Assert.True(Play.Said("[Sound] bgm_main volume 1 loop"));
         Assert.Equal("", IAPManager.Instance.GetProdectPrice("remove_ad"));
         Assert.True(AdManager.Instance.m_LoadedAdMobMed1);
@@ -20,13 +20,15 @@ public class StartTests
     public void BrowsingGoesBackToTheFirstLevelAndForwardOnlyToTheUnlockedOne()
     {
         Play.Start(Play.Save("LevelNow", "2"));
-        Assert.True(Play.Shows("\"Exam 3\""));
+        Assert.Equal("Text \"Exam 3\"", Play.TopCard());
         Assert.False(Play.CanTap("Next"));
         Play.Tap("Pre");
+        Assert.Equal("Text \"Exam 2\"", Play.TopCard());
         Play.Tap("Pre");
-        Assert.True(Play.Shows("\"Exam 1\""));
+        Assert.Equal("Text \"Exam 1\"", Play.TopCard());
         Assert.False(Play.CanTap("Pre"));
         Play.Tap("Next");
+        Assert.Equal("Text \"Exam 2\"", Play.TopCard());
         Play.Tap("Start");
         Assert.Equal(LevelName.Level2, Play.Level);
     }
@@ -48,6 +50,8 @@ public class StartTests
         Assert.True(Play.Shows("\"第1問\""));
         Assert.Null(LanguageManager.Instance.GetString("NoSuchText"));
         Assert.True(Play.Said("[Error] ID = NoSuchText Language Not Found"));
+        Play.Window<Window_Start>(WindowName.Window_Start).m_ExamText[0].text = LanguageManager.Instance.GetString("NoSuchText");
+        Assert.Equal("Text", Play.TopCard());
     }
 
     [Fact]

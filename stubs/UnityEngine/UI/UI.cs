@@ -21,7 +21,10 @@ namespace UnityEngine.UI
 
     public class Text : Graphic
     {
-        public string text = "";
+        private string m_Text = "";
+
+        /// <summary>A null text is kept as "", as the engine does.</summary>
+        public string text { get { return m_Text; } set { m_Text = value ?? ""; } }
         public int fontSize = 14;
 
         public float preferredWidth
