@@ -19,22 +19,13 @@ public class Window_Tip : WindowBase
     {
         base.Close();
         // Time stays stopped while another window that stopped it is still showing.
-        Window_Setting temp = WindowManager.Instance.GetWindow<Window_Setting>(WindowName.Window_Setting);
-        if (temp != null && temp.gameObject.activeInHierarchy)
+        foreach (WindowName name in new[] { WindowName.Window_Setting, WindowName.Window_Result, WindowName.Window_Pause })
         {
-            return;
-        }
-
-        Window_Result tempResult = WindowManager.Instance.GetWindow<Window_Result>(WindowName.Window_Result);
-        if (tempResult != null && tempResult.gameObject.activeInHierarchy)
-        {
-            return;
-        }
-
-        Window_Pause tempPause = WindowManager.Instance.GetWindow<Window_Pause>(WindowName.Window_Pause);
-        if (tempPause != null && tempPause.gameObject.activeInHierarchy)
-        {
-            return;
+            WindowBase window = WindowManager.Instance.GetWindow<WindowBase>(name);
+            if (window != null && window.gameObject.activeInHierarchy)
+            {
+                return;
+            }
         }
 
         Time.timeScale = 1f;
