@@ -64,7 +64,7 @@ public class SoundManager : MonoBehaviour
 			_ac_ = AssetBundleManager.Instance.LoadAsset<AudioClip>(AssetBundleNames.sounds, SoundName.ToString());
 			m_ACDic.Add(SoundName, _ac_);
 		}
-		m_ASBGM.PlayOneShot(_ac_, VolumeScale);
+		m_ASEffect.PlayOneShot(_ac_, VolumeScale);
 	}
 
 	public void PlayEffect(string SoundName, float VolumeScale = 1)
