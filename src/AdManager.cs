@@ -133,10 +133,10 @@ public class AdManager : MonoBehaviour
             }
 
             SoundManager.Instance.SetSoundScale(0);
-            Window_Result m_Result = WindowManager.Instance.GetWindow<Window_Result>(WindowName.Window_Result);
+            Window_Result result = WindowManager.Instance.GetWindow<Window_Result>(WindowName.Window_Result);
             // Sound is muted even when the result window is open, but the pause window and
             // timeScale are left alone then.
-            if (m_Result != null && m_Result.gameObject.activeInHierarchy)
+            if (result != null && result.gameObject.activeInHierarchy)
             {
                 return;
             }
@@ -146,10 +146,10 @@ public class AdManager : MonoBehaviour
         else
         {
             SoundManager.Instance.SetSoundScale(1);
-            Window_Pause m_Pause = WindowManager.Instance.GetWindow<Window_Pause>(WindowName.Window_Pause);
+            Window_Pause pause = WindowManager.Instance.GetWindow<Window_Pause>(WindowName.Window_Pause);
             // While the pause window is still open, resuming keeps timeScale at 0 so the player
             // unpauses from that window.
-            if (m_Pause != null && m_Pause.gameObject.activeInHierarchy)
+            if (pause != null && pause.gameObject.activeInHierarchy)
             {
                 return;
             }
@@ -258,8 +258,8 @@ public class AdManager : MonoBehaviour
         // open so it is not reopened every frame.
         if (Application.internetReachability == NetworkReachability.NotReachable && GameDataManager.LevelNow > 2)
         {
-            Window_CW m_CW = WindowManager.Instance.GetWindow<Window_CW>(WindowName.Window_CW);
-            if (m_CW != null && m_CW.gameObject.activeInHierarchy)
+            Window_CW window = WindowManager.Instance.GetWindow<Window_CW>(WindowName.Window_CW);
+            if (window != null && window.gameObject.activeInHierarchy)
             {
                 return;
             }

@@ -154,8 +154,8 @@ public static class GameDataManager
     /// </summary>
     public static void InitBagItemDic()
     {
-        TextAsset m_Asset = AssetBundleManager.Instance.LoadAsset<TextAsset>(AssetBundleNames.gamedatas, "BagItems");
-        GameDatas ds = JsonUtility.FromJson<GameDatas>(m_Asset.text);
+        TextAsset asset = AssetBundleManager.Instance.LoadAsset<TextAsset>(AssetBundleNames.gamedatas, "BagItems");
+        GameDatas ds = JsonUtility.FromJson<GameDatas>(asset.text);
         m_BagItemDic = new Dictionary<string, string[]>();
         for (int i = 0; i < ds.Datas.Length; i++)
         {
@@ -168,17 +168,17 @@ public static class GameDataManager
     /// </summary>
     public static ItemInfo GetBagInfo(string ItemName)
     {
-        string[] i;
-        if (m_BagItemDic.TryGetValue(ItemName, out i))
+        string[] data;
+        if (m_BagItemDic.TryGetValue(ItemName, out data))
         {
             // Columns: 1 sprite name, 2 item type number, 3 optional big sprite name.
-            ItemInfo w = new ItemInfo(ItemName, (ItemType)int.Parse(i[2]));
-            w.m_Sprite = AssetBundleManager.Instance.LoadAsset<Sprite>(AssetBundleNames.textures, i[1]);
-            if (!string.IsNullOrEmpty(i[3]))
+            ItemInfo info = new ItemInfo(ItemName, (ItemType)int.Parse(data[2]));
+            info.m_Sprite = AssetBundleManager.Instance.LoadAsset<Sprite>(AssetBundleNames.textures, data[1]);
+            if (!string.IsNullOrEmpty(data[3]))
             {
-                w.m_BigSprite = AssetBundleManager.Instance.LoadAsset<Sprite>(AssetBundleNames.textures, i[3]);
+                info.m_BigSprite = AssetBundleManager.Instance.LoadAsset<Sprite>(AssetBundleNames.textures, data[3]);
             }
-            return w;
+            return info;
         }
         Debug.LogError("没有道具:" + ItemName + "的信息");
         return null;

@@ -12,10 +12,10 @@ public class GameManager : MonoBehaviour
         Application.backgroundLoadingPriority = ThreadPriority.High;
         Application.runInBackground = true;
         AssetBundleManager.Instance.Init();
-        var tags = System.Enum.GetValues(typeof(AssetBundleNames));
-        for (int i = 0, length = tags.Length; i < length; ++i)
+        var bundleNames = System.Enum.GetValues(typeof(AssetBundleNames));
+        for (int i = 0, length = bundleNames.Length; i < length; ++i)
         {
-            AssetBundleManager.Instance.LoadAssetBundleAsync((AssetBundleNames)tags.GetValue(i));
+            AssetBundleManager.Instance.LoadAssetBundleAsync((AssetBundleNames)bundleNames.GetValue(i));
         }
         StartCoroutine(WaitForLoadAllAssetBundles());
     }

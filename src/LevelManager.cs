@@ -61,16 +61,16 @@ public class LevelManager : MonoBehaviour
 		LevelBase _Level_;
 		if (!m_LevelDic.TryGetValue(Name, out _Level_))
 		{
-			GameObject _level_;
+			GameObject _prefab_;
 			lock (m_LevelPrefabDic)
 			{
-				if (!m_LevelPrefabDic.TryGetValue(Name.ToString(), out _level_))
+				if (!m_LevelPrefabDic.TryGetValue(Name.ToString(), out _prefab_))
 				{
-					_level_ = AssetBundleManager.Instance.LoadAsset<GameObject>(AssetBundleNames.prefabs, Name.ToString());
-					m_LevelPrefabDic.Add(Name.ToString(), _level_);
+					_prefab_ = AssetBundleManager.Instance.LoadAsset<GameObject>(AssetBundleNames.prefabs, Name.ToString());
+					m_LevelPrefabDic.Add(Name.ToString(), _prefab_);
 				}
 			}
-			_Level_ = Instantiate(_level_).GetComponent<LevelBase>();
+			_Level_ = Instantiate(_prefab_).GetComponent<LevelBase>();
 			_Level_.transform.SetParent(m_LevelPanel, false);
 			_Level_.Init(Name);
 			m_LevelDic.Add(Name, _Level_);
@@ -130,18 +130,18 @@ public class LevelManager : MonoBehaviour
 
 	public void OpenBagPop(string BagPopName)
 	{
-		BagPopBase m_BagPopBase;
-		if (!m_BagPopDic.TryGetValue(BagPopName, out m_BagPopBase))
+		BagPopBase bagPopBase;
+		if (!m_BagPopDic.TryGetValue(BagPopName, out bagPopBase))
 		{
 			GameObject _bagPop_ = AssetBundleManager.Instance.LoadAsset<GameObject>(AssetBundleNames.prefabs, BagPopName);
-			m_BagPopBase = Instantiate(_bagPop_).GetComponent<BagPopBase>();
-			m_BagPopDic.Add(BagPopName, m_BagPopBase);
-			m_BagPopBase.Init(BagPopName);
-			m_BagPopBase.transform.SetParent(m_PopPanel, false);
+			bagPopBase = Instantiate(_bagPop_).GetComponent<BagPopBase>();
+			m_BagPopDic.Add(BagPopName, bagPopBase);
+			bagPopBase.Init(BagPopName);
+			bagPopBase.transform.SetParent(m_PopPanel, false);
 		}
-		m_OpenedPops.Remove(m_BagPopBase);
-		m_OpenedPops.Add(m_BagPopBase);
-		m_BagPopBase.Open();
+		m_OpenedPops.Remove(bagPopBase);
+		m_OpenedPops.Add(bagPopBase);
+		bagPopBase.Open();
 		UIRoot.Instance.ShowPops();
 	}
 

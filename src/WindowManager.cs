@@ -48,16 +48,16 @@ public class WindowManager : MonoBehaviour
 		WindowBase _Window_;
 		if (!m_WindowDic.TryGetValue(Name, out _Window_))
 		{
-			GameObject _window_;
+			GameObject _prefab_;
 			lock (m_WindowPrefabDic)
 			{
-				if (!m_WindowPrefabDic.TryGetValue(Name.ToString(), out _window_))
+				if (!m_WindowPrefabDic.TryGetValue(Name.ToString(), out _prefab_))
 				{
-					_window_ = AssetBundleManager.Instance.LoadAsset<GameObject>(AssetBundleNames.prefabs, Name.ToString());
-					m_WindowPrefabDic.Add(Name.ToString(), _window_);
+					_prefab_ = AssetBundleManager.Instance.LoadAsset<GameObject>(AssetBundleNames.prefabs, Name.ToString());
+					m_WindowPrefabDic.Add(Name.ToString(), _prefab_);
 				}
 			}
-			_Window_ = Instantiate(_window_).GetComponent<WindowBase>();
+			_Window_ = Instantiate(_prefab_).GetComponent<WindowBase>();
 			_Window_.transform.SetParent(UIRoot.Instance.m_WindowPanels[(int)_Window_.m_Depth], false);
 			m_WindowDic.Add(Name, _Window_);
 			_Window_.Init(Name);
